@@ -1,0 +1,75 @@
+using UnityEngine;
+
+/// <summary>
+/// Grows from startSize until expandDuration has passed, holds for expanded_stayDuration, then
+/// dies.
+/// </summary>
+public class Skill_IceSphere : BaseSkill
+{
+    [Header("Override Setup")]
+    public float startSize;
+    public float maxSize;
+    public float expandSpeed;
+    public float expandDuration;
+    public float expanded_stayDuration;
+
+    public float nextExpandDuration;
+    public float nextExpandedDuration;
+    private float currScale, t;
+
+    /// <summary>
+    /// Replaces the base OnEnable entirely: no coroutine reset, no trail toggle, and LIFESPAN is
+    /// ignored.
+    /// </summary>
+    public override void OnEnable()
+    {
+        t = 0;
+        // currScale starts at 0, not startSize, so the first frame drops the scale to about
+        // expandSpeed.
+        currScale = 0;
+        transform.localScale = (Vector3.one * startSize);
+        StartCoroutine(DieInSeconds(expandDuration + expanded_stayDuration));
+        nextExpandDuration = Time.time + expandDuration;
+        nextExpandedDuration = nextExpandDuration + expanded_stayDuration;
+    }
+
+    public override void Update()
+    {
+        // Expand
+        if (Time.time >= nextExpandDuration)
+        {
+            if (Time.time >= nextExpandedDuration)
+            {
+                // Die
+                Die();
+            }
+            else
+            {
+                Debug.Log("Staying Expanded");
+            }
+        }
+        else
+        {
+            // Adds a fixed expandSpeed every frame as well as the time-scaled part, so growth
+            // depends on frame rate.
+            currScale += (expandSpeed * Time.deltaTime) + (expandSpeed * 1);
+            // The lower bound is currScale itself, so this only caps the value at maxSize.
+            currScale = Mathf.Clamp(currScale, currScale, maxSize);
+            transform.localScale = Vector3.one * currScale;
+        }
+    }
+
+    public override void OnTriggerEnter(Collider col)
+    {
+        if (col.tag == "Enemy")
+        {
+            EnemyController enemy_cs = col.GetComponent<EnemyController>();
+            if (enemy_cs && (!enemy_cs.IsEnemyDead()))
+            {
+                GameObject GO = Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(hurtParticleType, enemy_cs.transform.position);
+
+                enemy_cs.Die();
+            }
+        }
+    }
+}
