@@ -68,7 +68,7 @@ public class EnemyController : MonoBehaviour
 		
 		if (status == CharacterStatus.NORMAL)
 		{
-			if (moveType == EnemyMoveType.A_NORMAL)
+			if (moveType == EnemyMoveType.MOVE)
 			{
 				// Rotating about the origin on the mesh's right axis moves it along the sphere in
 				// its facing direction at 40 degrees per second.

@@ -87,7 +87,7 @@ public class PlayerController : MonoBehaviour
     
 	void UpdateControllerInput()
 	{
-		if (controlType == ControlType.JOYPAD)
+		if (controlType == ControlType.WASD)
 		{
 			// Vertical maps to x and horizontal to -z because the vector is used as a rotation
 			// axis, and movement runs perpendicular to it.

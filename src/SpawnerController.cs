@@ -38,16 +38,16 @@ public class SpawnerController : MonoBehaviour
 	{
 	}
 
-	public void Init(HeroType hT, EnemyType eT, EnemyMoveType newEnemyMoveType, float newLifeSpan)
+	public void Init(HeroType heroType, EnemyType enemyType, EnemyMoveType enemyMoveType, float spawnDuration)
 	{
-		heroType = hT;
-		enemyType = eT;
-		enemyMoveType = newEnemyMoveType;
+		this.heroType = heroType;
+		this.enemyType = enemyType;
+		this.enemyMoveType = enemyMoveType;
 
 		GO_SpawnMesh.SetActive(true);
 		GO_Particle.SetActive(true);
 
-		LIFESPAN = newLifeSpan;
+		LIFESPAN = spawnDuration;
 		// The timer starts before spawning; a lifespan under 0.5 s makes the first wait negative.
 		StartCoroutine(DieInSeconds(LIFESPAN));
 
