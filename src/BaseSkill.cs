@@ -31,7 +31,7 @@ public class BaseSkill : MonoBehaviour
 
     [HideInInspector]
     float nextOnColTime;
-    Timed_Collider_Settings Timed_Collider_Setup;
+    public Timed_Collider_Settings Timed_Collider_Setup;
 
     public virtual void OnEnable()
     {

@@ -71,9 +71,9 @@ public class ResizeUI : MonoBehaviour
 	{
 		VerticalLayoutGroup verticalLayoutGroup_compo = GetComponent<VerticalLayoutGroup>();
 
-		// Spacing here also follows the width ratio, not the height ratio.
+		// Spacing in a vertical group follows the height ratio only.
 		verticalLayoutGroup_compo.spacing
-			= verticalLayoutGroup_compo.spacing * ((float)Screen.width / default_res.x);
+			= verticalLayoutGroup_compo.spacing * ((float)Screen.height / default_res.y);
 
 		verticalLayoutGroup_compo.padding.left 
 			= (int)(verticalLayoutGroup_compo.padding.left * (Screen.width / default_res.x));

@@ -24,9 +24,7 @@ public class Skill_IceSphere : BaseSkill
     public override void OnEnable()
     {
         t = 0;
-        // currScale starts at 0, not startSize, so the first frame drops the scale to about
-        // expandSpeed.
-        currScale = 0;
+        currScale = startSize;
         transform.localScale = (Vector3.one * startSize);
         StartCoroutine(DieInSeconds(expandDuration + expanded_stayDuration));
         nextExpandDuration = Time.time + expandDuration;

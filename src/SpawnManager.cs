@@ -70,6 +70,7 @@ public class SpawnManager : Singleton<SpawnManager>
 		// Puts the pickup at a uniformly random point on the planet surface.
 		Vector3 spawnPos = (Random.onUnitSphere * radius) + centerPos;
 		go = Singleton<ObjectPoolingManager>.Instance.Spawn_A_Random_PickupPrefab(spawnPos);
+		currPickup_count++;
 
 		BasePickup ePc = go.GetComponent<BasePickup>();
 
