@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.PostProcessing;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class EngineTests : GameTest
@@ -72,7 +73,8 @@ public class EngineTests : GameTest
     [Fact]
     public void AudioManager_gives_each_sound_a_source_and_plays_the_first_of_a_name()
     {
-        Load();
+        SceneManager.LoadScene(0);
+        Host.Step(Frame);
         Sound Clip(string name, string clip) => new Sound { clipName = name, clip = new AudioClip { name = clip }, volume = 1, pitch = 1 };
         typeof(AudioManager).GetField("sound", BindingFlags.Instance | BindingFlags.NonPublic)
             .SetValue(Singleton<AudioManager>.Instance, new[] { Clip("Hit", "hit-1"), Clip("Hit", "hit-2"), Clip("BackgroundMusic", "music") });

@@ -31,9 +31,11 @@ public abstract class GameTest
             Input.SetKey(key, false);
     }
 
+    /// <summary>Loads the scene and runs its first frame, as a player sees it before a click.</summary>
     protected static void Load(int scene = 0)
     {
         SceneManager.LoadScene(scene);
+        Host.Step(Frame);
         Host.Step(Frame);
     }
 
