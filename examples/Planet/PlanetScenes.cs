@@ -56,7 +56,7 @@ public static class PlanetScenes
         ObjectPoolingManager pool = Make("ObjectPoolingManager").AddComponent<ObjectPoolingManager>();
         Skill_IceSphere ice = Skill<Skill_IceSphere>("ICE_SPHERE", prefabs, 3, 0, ParticleType.HURT_BLUE, 0.5f);
         ice.startSize = 1;
-        ice.maxSize = 8;
+        ice.maxSize = 6;
         ice.expandSpeed = 0.1f;
         ice.expandDuration = 1;
         ice.expanded_stayDuration = 0.5f;
