@@ -59,8 +59,6 @@ namespace UnityEngine
         public bool activeSelf { get; internal set; } = true;
         public Transform transform { get; }
 
-        public GameObject() : this("GameObject") { }
-
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool wake)
