@@ -11,18 +11,15 @@ namespace UnityEngine
         DontSave = 52
     }
 
+    /// <summary>Inspector labels and limits: metadata for the editor, which has nothing to show here.</summary>
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     public class RangeAttribute : Attribute
     {
-        public readonly float min, max;
-
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 
     /// <summary>Marks a private field that Instantiate copies.</summary>
