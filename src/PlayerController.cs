@@ -278,6 +278,11 @@ public class PlayerController : MonoBehaviour
 
 	IEnumerator Co_Dead(float waitForSec)
 	{
+		// A disabled script still gets contacts, so a second touch within the delay stops here.
+		if (IsDead)
+			yield break;
+		IsDead = true;
+
 		GameObject go 
 			= Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(hurtParticleType, transform.position);
 

@@ -48,9 +48,7 @@ public class Skill_IceSphere : BaseSkill
         }
         else
         {
-            // Adds a fixed expandSpeed every frame as well as the time-scaled part, so growth
-            // depends on frame rate.
-            currScale += (expandSpeed * Time.deltaTime) + (expandSpeed * 1);
+            currScale += (expandSpeed * Time.deltaTime);
             // The lower bound is currScale itself, so this only caps the value at maxSize.
             currScale = Mathf.Clamp(currScale, currScale, maxSize);
             transform.localScale = Vector3.one * currScale;

@@ -57,7 +57,7 @@ public static class PlanetScenes
         Skill_IceSphere ice = Skill<Skill_IceSphere>("ICE_SPHERE", prefabs, 3, 0, ParticleType.HURT_BLUE, 0.5f);
         ice.startSize = 1;
         ice.maxSize = 6;
-        ice.expandSpeed = 0.1f;
+        ice.expandSpeed = 6;
         ice.expandDuration = 1;
         ice.expanded_stayDuration = 0.5f;
         BaseSkill part = Skill<BaseSkill>("KOTL_PARTS", prefabs, 3, 0, ParticleType.HURT_YELLOW, 0.5f);

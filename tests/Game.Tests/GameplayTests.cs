@@ -148,7 +148,7 @@ public class GameplayTests : GameTest
         Skill_IceSphere ice = go.GetComponent<Skill_IceSphere>();
         EnemyController enemy = Enemy(OnSphere(-90) + new Vector3(2.5f, 0, 0), EnemyMoveType.STATIONARY);
         Host.Step(Frame);
-        Assert.InRange(go.transform.localScale.x, ice.startSize, ice.startSize + 2 * ice.expandSpeed);
+        Assert.Equal(ice.startSize + ice.expandSpeed * Frame, go.transform.localScale.x, 4);
 
         Run(ice.expandDuration);
         Assert.Equal(ice.maxSize, go.transform.localScale.x);
@@ -241,8 +241,11 @@ public class GameplayTests : GameTest
         Load();
         StartPlaying();
         Enemy(Player.transform.position, EnemyMoveType.STATIONARY);
+        Host.Step(Frame);
+        Enemy(Player.transform.position, EnemyMoveType.STATIONARY);
         Run(0.2f);
         Assert.True(UI.GO_GameOverUI.activeSelf);
+        Assert.Single(All<DieAfterSeconds>(), p => p.gameObject.name.StartsWith("HURT_RED"));
         Assert.Equal(5, PlayerPrefs.GetInt("Highscore", 0));
         Assert.Equal("Highscore: 5", UI.TXT_HighScore.text);
     }
