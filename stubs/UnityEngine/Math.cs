@@ -68,7 +68,7 @@ namespace UnityEngine
         }
 
         /// <summary>Z first, then X, then Y, as Unity applies Euler angles.</summary>
-        public static Quaternion Euler(Vector3 e) => AngleAxis(e.y, Vector3.up) * AngleAxis(e.x, Vector3.right) * AngleAxis(e.z, Vector3.forward);
+        internal static Quaternion Euler(Vector3 e) => AngleAxis(e.y, Vector3.up) * AngleAxis(e.x, Vector3.right) * AngleAxis(e.z, Vector3.forward);
 
         public static Quaternion Inverse(Quaternion q)
         {
