@@ -110,7 +110,7 @@ public class BasePickup : MonoBehaviour
         // Touching a wall destroys the pickup with a particle burst and nothing is collected.
         if (col.tag == "Wall")
         {
-            GameObject GO = Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(PS_CollectType, transform.position);
+            Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(PS_CollectType, transform.position);
             Die();
         }
     }

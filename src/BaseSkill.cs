@@ -90,7 +90,7 @@ public class BaseSkill : MonoBehaviour
             // one frame.
             if (enemy_cs && (!enemy_cs.IsEnemyDead()))
             {
-                GameObject GO = Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(hurtParticleType, enemy_cs.transform.position);
+                Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(hurtParticleType, enemy_cs.transform.position);
 
                 enemy_cs.Die();
             }

@@ -86,7 +86,7 @@ public class EnemyController : MonoBehaviour
 	{
 		if (col.tag == "Wall")
 		{
-			GameObject go = Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab
+			Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab
 				(ParticleType.HURT_RED, transform.position);
 
 			Die();
@@ -96,8 +96,7 @@ public class EnemyController : MonoBehaviour
 	void Update_AI_PathFind_Movement()
 	{
 		// Player position in this enemy's local space; only x and z feed the facing angle.
-		Vector3 moveDir_in_local = this.transform.InverseTransformPoint(T_Player.transform.position);
-		moveDir = moveDir_in_local;
+		moveDir = this.transform.InverseTransformPoint(T_Player.transform.position);
 		moveDir.Normalize();
 
 		faceDir = moveDir;

@@ -283,8 +283,7 @@ public class PlayerController : MonoBehaviour
 			yield break;
 		IsDead = true;
 
-		GameObject go 
-			= Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(hurtParticleType, transform.position);
+		Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(hurtParticleType, transform.position);
 
 		// Disabling stops Update, so the player freezes, while this coroutine keeps running
 		// because the GameObject stays active.

@@ -82,7 +82,7 @@ public class Skill_HomingMisslePart : BaseSkill
 
     public void PrematureDie()
     {
-        GameObject GO = Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(hurtParticleType, transform.position);
+        Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(hurtParticleType, transform.position);
         Die();
     }
 
@@ -93,9 +93,7 @@ public class Skill_HomingMisslePart : BaseSkill
             return;
         }
         // Do up direction
-        Vector3 heading = transform.InverseTransformPoint(T_Enemy.transform.position);
-
-        moveDir = heading;
+        moveDir = transform.InverseTransformPoint(T_Enemy.transform.position);
         moveDir.Normalize();
         faceDir = moveDir;
 
@@ -148,7 +146,7 @@ public class Skill_HomingMisslePart : BaseSkill
             {
                 if (!enemy_cs.IsEnemyDead())
                 {
-                    GameObject GO = Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(hurtParticleType, enemy_cs.transform.position);
+                    Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(hurtParticleType, enemy_cs.transform.position);
                     enemy_cs.Die();
                 }
                 // The part is used up on any enemy it touches, even one that is already dead.
@@ -157,7 +155,7 @@ public class Skill_HomingMisslePart : BaseSkill
         }
         if (col.tag == "Wall")
         {
-            GameObject GO = Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(hurtParticleType, transform.position);
+            Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(hurtParticleType, transform.position);
             Die();
         }
     }

@@ -62,7 +62,7 @@ public class Skill_IceSphere : BaseSkill
             EnemyController enemy_cs = col.GetComponent<EnemyController>();
             if (enemy_cs && (!enemy_cs.IsEnemyDead()))
             {
-                GameObject GO = Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(hurtParticleType, enemy_cs.transform.position);
+                Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_ParticlePrefab(hurtParticleType, enemy_cs.transform.position);
 
                 enemy_cs.Die();
             }

@@ -160,9 +160,7 @@ public class SpawnManager : Singleton<SpawnManager>
 		}
 
 		int index = Random.Range(0, List_EnemyList.Count);
-		Transform newT = List_EnemyList[index];
-
-		return newT;
+		return List_EnemyList[index];
 	}
 
 	public void Set_PlayerTransform(Transform playerT)

@@ -31,9 +31,6 @@ public class TestGyro : MonoBehaviour
         {
             return;
         }
-        Quaternion attitude = gyro.attitude;
-        Vector3 gyroAngles = gyro.attitude.eulerAngles.normalized;
-        
         float xAngle = GetAngleByDeviceAxis(Vector3.right);
         float yAngle = GetAngleByDeviceAxis(Vector3.up);
         transform.localEulerAngles = new Vector3(-xAngle, yAngle, 0);
