@@ -38,10 +38,10 @@ public class ResizeUI : MonoBehaviour
 
 		// At 1920x1080, a preferred size of 100x100 becomes 150x135.
 		layoutElement_compo.preferredWidth 
-			= layoutElement_compo.preferredWidth * ((float)Screen.width / default_res.x);
+			= layoutElement_compo.preferredWidth * (Screen.width / default_res.x);
 
 		layoutElement_compo.preferredHeight 
-			= layoutElement_compo.preferredHeight * ((float)Screen.height / default_res.y);
+			= layoutElement_compo.preferredHeight * (Screen.height / default_res.y);
 	}
 	
 	void Resize_Horizontal_Layout_Group()
@@ -50,7 +50,7 @@ public class ResizeUI : MonoBehaviour
 
 		// Spacing in a horizontal group follows the width ratio only.
 		horizontalLayoutGroup_compo.spacing 
-			= horizontalLayoutGroup_compo.spacing * ((float)Screen.width / default_res.x);
+			= horizontalLayoutGroup_compo.spacing * (Screen.width / default_res.x);
 
 		// default_res is float, so the ratio is fractional, and the cast truncates: padding 10 at
 		// width 1366 gives 10.67, stored as 10.
@@ -73,7 +73,7 @@ public class ResizeUI : MonoBehaviour
 
 		// Spacing in a vertical group follows the height ratio only.
 		verticalLayoutGroup_compo.spacing
-			= verticalLayoutGroup_compo.spacing * ((float)Screen.height / default_res.y);
+			= verticalLayoutGroup_compo.spacing * (Screen.height / default_res.y);
 
 		verticalLayoutGroup_compo.padding.left 
 			= (int)(verticalLayoutGroup_compo.padding.left * (Screen.width / default_res.x));
@@ -95,12 +95,12 @@ public class ResizeUI : MonoBehaviour
 		// Each axis scales on its own, so cells change shape with the screen's aspect: 100x100 at
 		// 1920x1080 becomes 150x135.
 		gridLayoutGroup_compo.cellSize 
-			= new Vector2(gridLayoutGroup_compo.cellSize.x * ((float)Screen.width / default_res.x)
-			              , gridLayoutGroup_compo.cellSize.y * ((float)Screen.height / default_res.y));
+			= new Vector2(gridLayoutGroup_compo.cellSize.x * (Screen.width / default_res.x)
+			              , gridLayoutGroup_compo.cellSize.y * (Screen.height / default_res.y));
 	    
 		gridLayoutGroup_compo.spacing 
-			= new Vector2(gridLayoutGroup_compo.spacing.x * ((float)Screen.width / default_res.x)
-			              , gridLayoutGroup_compo.spacing.y * ((float)Screen.height / default_res.y));
+			= new Vector2(gridLayoutGroup_compo.spacing.x * (Screen.width / default_res.x)
+			              , gridLayoutGroup_compo.spacing.y * (Screen.height / default_res.y));
 		
 
 		gridLayoutGroup_compo.padding.left 
