@@ -436,8 +436,8 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
 	#region Spawn Random
 	public GameObject Spawn_A_Random_EnemyPrefab(Vector3 newPosition)
 	{
-		// The int upper bound is exclusive, so this always yields 0.
-		int index = Random.Range(0, 1);
+		// The int upper bound is exclusive; with one enemy type this always yields 0.
+		int index = Random.Range(0, (int)EnemyType.TOTAL);
 
 		for (int i = 0; i < enemyPool_List[index].Count; i++)
 		{
@@ -470,8 +470,9 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
 
 	public GameObject Spawn_A_Random_SkillPrefab(Vector3 newPosition)
 	{
-		// Picks 0 to 4; SkillObjects needs at least five entries or the lookup throws.
-		int index = Random.Range(0, 5);
+		// Picks any skill type, parts included; SkillObjects needs an entry for each or the lookup
+		// throws.
+		int index = Random.Range(0, (int)SkillType.TOTAL);
 
 		for (int i = 0; i < skillPool_List[index].Count; i++)
 		{
@@ -504,8 +505,8 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
 
 	public GameObject Spawn_A_Random_ParticlePrefab(Vector3 newPosition)
 	{
-		// Picks 0 to 4; ParticleObjects needs at least five entries or the lookup throws.
-		int index = Random.Range(0, 5);
+		// ParticleObjects needs an entry for each particle type or the lookup throws.
+		int index = Random.Range(0, (int)ParticleType.TOTAL);
 
 		for (int i = 0; i < particlePool_List[index].Count; i++)
 		{
@@ -538,8 +539,8 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
 
 	public GameObject Spawn_A_Random_HeroPrefab(Vector3 newPosition)
 	{
-		// The int upper bound is exclusive, so this always yields 0.
-		int index = Random.Range(0, 1);
+		// The int upper bound is exclusive; with one hero type this always yields 0.
+		int index = Random.Range(0, (int)HeroType.TOTAL);
 
 		for (int i = 0; i < heroPool_List[index].Count; i++)
 		{
@@ -572,8 +573,8 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
 
 	public GameObject Spawn_A_Random_PickupPrefab(Vector3 newPosition)
 	{
-		// Picks 0 to 2; PickupObjects needs at least three entries.
-		int index = Random.Range(0, 3);
+		// PickupObjects needs an entry for each pickup type.
+		int index = Random.Range(0, (int)PickupType.TOTAL);
 
 		for (int i = 0; i < pickupPool_List[index].Count; i++)
 		{

@@ -66,7 +66,7 @@ public class SpawnManager : Singleton<SpawnManager>
 		GameObject go = null;
 
 		// Position Setup
-		Vector3 centerPos = new Vector3(0, 0, 0);
+		Vector3 centerPos = Vector3.zero;
 		// Puts the pickup at a uniformly random point on the planet surface.
 		Vector3 spawnPos = (Random.onUnitSphere * radius) + centerPos;
 		go = Singleton<ObjectPoolingManager>.Instance.Spawn_A_Random_PickupPrefab(spawnPos);
@@ -179,7 +179,7 @@ public class SpawnManager : Singleton<SpawnManager>
 	/// </summary>
 	IEnumerator Delay_SpawnWave(Wave wave)
 	{
-		Vector3 centerPos = new Vector3(0f, 0f, 0f);
+		Vector3 centerPos = Vector3.zero;
 		GameObject go = null;
 		Vector3 spawnPos = new Vector3();
 
