@@ -9,7 +9,7 @@ using UnityEngine;
 public class Skill_KotlBlast : BaseSkill
 {
     List<Transform> ListOfPartsT;
-    float gapBetweenSpawn_Percentage = 2;
+    float gapBetweenSpawn = 2;
     float radius = 28;
     int noOfSpawn_eachside = 4;
 
@@ -24,7 +24,7 @@ public class Skill_KotlBlast : BaseSkill
         for (int i = 0; i < noOfSpawn_eachside; i++)
         {
             // Calc LEFT spawn pos
-            Vector3 target = transform.position - transform.right * (i + 1) * gapBetweenSpawn_Percentage;
+            Vector3 target = transform.position - transform.right * (i + 1) * gapBetweenSpawn;
             // Normalising and then scaling by radius puts each part on the sphere surface,
             // whatever its offset distance. Offsets are 2, 4, 6 and 8 units.
             Vector3 finalPos = (target - Vector3.zero).normalized;
@@ -52,7 +52,7 @@ public class Skill_KotlBlast : BaseSkill
         for (int i = 0; i < noOfSpawn_eachside; i++)
         {
             // Calc RIGHT spawn pos
-            Vector3 target = transform.position + transform.right * (i + 1) * gapBetweenSpawn_Percentage;
+            Vector3 target = transform.position + transform.right * (i + 1) * gapBetweenSpawn;
             Vector3 finalPos = (target - Vector3.zero).normalized;
 
             GO = Singleton<ObjectPoolingManager>.Instance.Spawn_A_Specific_SkillPrefab(SkillType.KOTL_PARTS, (finalPos * radius));
@@ -66,10 +66,10 @@ public class Skill_KotlBlast : BaseSkill
         // order left 0-3, mid 4, right 5-8.
         if (!ShowTrail)
         {
-            BaseSkill go = ListOfPartsT[3].GetComponent<BaseSkill>();
-            go.ShowTrailFunction(true);
-            go = ListOfPartsT[8].GetComponent<BaseSkill>();
-            go.ShowTrailFunction(true);
+            BaseSkill part_cs = ListOfPartsT[3].GetComponent<BaseSkill>();
+            part_cs.ShowTrailFunction(true);
+            part_cs = ListOfPartsT[8].GetComponent<BaseSkill>();
+            part_cs.ShowTrailFunction(true);
         }
     }
 

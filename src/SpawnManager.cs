@@ -72,11 +72,11 @@ public class SpawnManager : Singleton<SpawnManager>
 		go = Singleton<ObjectPoolingManager>.Instance.Spawn_A_Random_PickupPrefab(spawnPos);
 		currPickup_count++;
 
-		BasePickup ePc = go.GetComponent<BasePickup>();
+		BasePickup pickup_cs = go.GetComponent<BasePickup>();
 
-		if (ePc)
+		if (pickup_cs)
 		{
-			ePc.Init(LifeSpan_Pickup);
+			pickup_cs.Init(LifeSpan_Pickup);
 		}
 
 		// Up
